@@ -1,0 +1,97 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Plays the clear sequence for a piece: optional reward, a fruit effect prefab, the score popup
+/// and the clear animation, then destroys the piece.
+/// </summary>
+public class ClearablePiece : MonoBehaviour {
+
+    [System.Serializable]
+    public struct FruitDestroyed
+    {
+        public FruitPiece.FruitType type;
+        public GameObject prefab;
+    };
+
+    public FruitDestroyed[] fruitdestroyed;
+    private Dictionary<FruitPiece.FruitType, GameObject> fruitspritedict;
+
+    public AnimationClip clearanimation;
+
+    bool isBeignCleared = false;
+
+    public bool IsBeingCleared
+    {
+        get { return isBeignCleared; }
+    }
+
+    public GamePiece piece;
+
+
+	// Use this for initialization
+	void Awake () {
+        piece = GetComponent<GamePiece>();
+
+        fruitspritedict = new Dictionary<FruitPiece.FruitType, GameObject>();
+        for (int i = 0; i < fruitdestroyed.Length; i++)
+        {
+            // Only the first entry for each fruit type is kept; later duplicates in the inspector
+            // array are ignored.
+            if (!fruitspritedict.ContainsKey(fruitdestroyed[i].type))
+            {
+                fruitspritedict.Add(fruitdestroyed[i].type, fruitdestroyed[i].prefab);
+            }
+        }
+	}
+	
+	void Start ()
+    {
+		
+	}
+
+
+    void Update ()
+    {
+		
+	}
+
+    public virtual void Clear()
+    {
+        isBeignCleared = true;
+        StartCoroutine(ClearCoroutine());
+    }
+
+    IEnumerator ClearCoroutine()
+    {
+        // Waits one grid fill interval before clearing, so IsBeingCleared is already true during
+        // this delay.
+        yield return new WaitForSeconds(piece.GridRef.fillTime);
+        if (piece.IsRewardable())
+        {
+            piece.rewardcomponent.GiveReward();
+        }
+
+        if (fruitspritedict.ContainsKey(piece.FruitComponent.fruit))
+        {
+           Instantiate(fruitspritedict[piece.FruitComponent.fruit], transform.position, Quaternion.identity);
+        }
+        gameObject.transform.FindChild("Score").gameObject.SetActive(true);
+        Animator animator = GetComponent<Animator>();
+
+        // Hides the piece sprite so only the score popup and the clear animation remain visible.
+        transform.FindChild("piece").gameObject.SetActive(false);
+        if (animator)
+        {
+            animator.Play(clearanimation.name);
+            gameObject.transform.FindChild("Score").gameObject.SetActive(true);
+            // Score and destruction happen after the full clip length; without an Animator neither
+            // happens and the object stays in the scene.
+            yield return new WaitForSeconds(clearanimation.length);
+
+            piece.GridRef.gm.UserScore =piece.GridRef.gm.UserScore + 100;
+            Destroy(gameObject);
+        }
+    }
+}
