@@ -109,10 +109,10 @@ public class GameManger : MonoBehaviour {
             pausepanel.gameObject.SetActive(true);
         }
 
-        // isover is not set here, so this branch runs on every frame while moves are zero and
-        // starts another fail coroutine each time.
+        // isover makes the fail sequence start only once.
         if (move == 0 && !isover)
         {
+            isover = true;
             gr.enabled = false;
             StartCoroutine(levelfailwait());
         }

@@ -20,14 +20,13 @@ public class MainMenu : MonoBehaviour
 
     void Awake()
     {
-        // Seeds 1 so level 1 opens on first run. PlayerPrefs keys are case-sensitive, so this is a
-        // different key from "unlockBtn".
-        if (!PlayerPrefs.HasKey("UnlockBtn"))
+        // Seeds 1 so level 1 opens on first run. GameManger saves the count under the same key.
+        if (!PlayerPrefs.HasKey("unlockBtn"))
         {
-            PlayerPrefs.SetInt("UnlockBtn", 1);
+            PlayerPrefs.SetInt("unlockBtn", 1);
         }
 
-        for (int i = 0; i < PlayerPrefs.GetInt("UnlockBtn"); i++)
+        for (int i = 0; i < PlayerPrefs.GetInt("unlockBtn"); i++)
         {
             // On each button, child 1 is hidden on unlock and children 2, 3 and 4 are lit by the
             // saved star count.
@@ -54,7 +53,7 @@ public class MainMenu : MonoBehaviour
         }
         // Count - 1 is the highest unlocked button. A count of 0, or one above the list size, is
         // out of range.
-        scroll.Target = unlockBtn[PlayerPrefs.GetInt("UnlockBtn") - 1].GetComponent<RectTransform>();
+        scroll.Target = unlockBtn[PlayerPrefs.GetInt("unlockBtn") - 1].GetComponent<RectTransform>();
 
     }
 

@@ -11,9 +11,8 @@ public class RewardComponent : MonoBehaviour {
 	void Start () {
 		dm = FindObjectOfType<DataManager> ();
 	}
-	/// <summary>
-	/// Empty. Start only looks up the DataManager.
-	/// </summary>
 	public void GiveReward(){
+		dm.AddBirds (IncreaseBird);
+		NewBirdCreator.CreateBirds (IncreaseBird, transform);
 	}
 }
