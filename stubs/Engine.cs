@@ -206,6 +206,7 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(original.name) { tag = original.tag, activeSelf = original.activeSelf };
             copy.components.Clear();
+            map[original] = copy;
             foreach (Component c in original.components)
             {
                 Component k = (Component)c.Clone();
