@@ -179,7 +179,7 @@ public static class Scenes
         levels.Levels = new List<LEVELS.Level>();
         for (int n = 1; n <= 100; n++)
         {
-            levels.Levels.Add(new LEVELS.Level { TotalMove = 20 + n / 5, TotalApple = 6 + n / 10, totalornage = 6 + n / 10, totalpear = 6 + n / 10 });
+            levels.Levels.Add(new LEVELS.Level { TotalMove = 20 + n / 5, TotalApple = 10 + n / 10, totalornage = 10 + n / 10, totalpear = 10 + n / 10 });
         }
         Image background = Make("Background", null).AddComponent<Image>();
         RandomBackground randomBackground = background.gameObject.AddComponent<RandomBackground>();

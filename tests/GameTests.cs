@@ -169,7 +169,7 @@ public class GameTests
         GameManger gm = StartLevel(5);
         string shown = Commands.Show();
         Assert.Contains("Level: 5\nMoves: 21\n", shown);
-        Assert.Contains("AppleTarget: /6\nOranges: 0\nOrangeTarget: /6\nPears: 0\nPearTarget: /6", shown);
+        Assert.Contains("AppleTarget: /10\nOranges: 0\nOrangeTarget: /10\nPears: 0\nPearTarget: /10", shown);
         Assert.Matches("Background: (forest|beach|sky)", shown);
         Assert.Equal(2, Count("Ad: banner"));
         SwapOnce(gm);
