@@ -61,7 +61,7 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public float magnitude
+        internal float magnitude
         {
             get { return (float)Math.Sqrt(Dot(this, this)); }
         }
@@ -86,7 +86,7 @@ namespace UnityEngine
             return a * d;
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
+        internal static float Dot(Vector3 a, Vector3 b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z;
         }
@@ -134,7 +134,7 @@ namespace UnityEngine
     {
         public float x, y, z, w;
 
-        public Quaternion(float x, float y, float z, float w)
+        internal Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
             this.y = y;
@@ -186,7 +186,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Clamp(float value, float min, float max)
+        internal static float Clamp(float value, float min, float max)
         {
             return value < min ? min : value > max ? max : value;
         }
@@ -218,7 +218,7 @@ namespace UnityEngine
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a)
+        internal Color(float r, float g, float b, float a)
         {
             this.r = r;
             this.g = g;
