@@ -169,7 +169,7 @@ public static class Scenes
         Make("MoveObject", null).AddComponent<MoveObject>();
         PlayerMove marker = Make("Marker", null).AddComponent<PlayerMove>();
         marker.newcurver = path;
-        marker.speed = 0.25f;
+        marker.speed = 5;
     }
 
     static void Level()

@@ -56,6 +56,7 @@ public class GameManger : MonoBehaviour {
         set
         {
             berry = value;
+            berrytext.text = berry.ToString();
             getappletext.text = currentapple.ToString();
             getorangetext.text = currentorange.ToString();
             getpeartext.text = currentpear.ToString();
@@ -231,10 +232,9 @@ public class GameManger : MonoBehaviour {
         }
         Grid.flag1 = true;
         FindObjectOfType<Grid>().genrate = true;
-        // The unlock keys are set to the level being entered, so replaying an earlier level also
-        // lowers them.
-        PlayerPrefs.SetInt("levelunlock", lvl.LevelSelected);
-        PlayerPrefs.SetInt("unlockBtn", lvl.LevelSelected);
+        // The unlock keys only ever rise, so replaying an earlier level keeps the levels reached.
+        PlayerPrefs.SetInt("levelunlock", Mathf.Max(lvl.LevelSelected, PlayerPrefs.GetInt("levelunlock")));
+        PlayerPrefs.SetInt("unlockBtn", Mathf.Max(lvl.LevelSelected, PlayerPrefs.GetInt("unlockBtn")));
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
     

@@ -64,8 +64,6 @@ public class LEVELS : MonoBehaviour
             }
         }
 
-        [SerializeField]
-
         public int FruitCount
         {
             get

@@ -18,10 +18,10 @@ public class PlayerMove : MonoBehaviour {
 	}
 
 	IEnumerator MoveCoroutine(){
-		// Speed is passed in Time mode, so each segment lasts speed seconds, 100 by default. The
-		// line after the loop snaps to the last point.
+		// Speed is passed in Speed mode, so the marker moves speed units per second, 100 by default.
+		// The line after the loop snaps to the last point.
 		for (int i = 0; i < pointsarray.Length-1 ; i++) {
-			yield return MoveObject.use.Translation (transform, pointsarray [i],pointsarray [i + 1], speed, MoveObject.MoveType.Time);
+			yield return MoveObject.use.Translation (transform, pointsarray [i],pointsarray [i + 1], speed, MoveObject.MoveType.Speed);
 		}
 		transform.position = pointsarray [pointsarray.Length - 1];
       

@@ -17,8 +17,8 @@ public class RandomBackground : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        // GetKey reloads on every frame while R is held.
-        if (Input.GetKey(KeyCode.R))
+        // GetKeyDown reloads once per press of R.
+        if (Input.GetKeyDown(KeyCode.R))
         {
             restart();
         }

@@ -212,6 +212,11 @@ namespace UnityEngine
         {
             return (int)Math.Round(f);
         }
+
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
     }
 
     public struct Color

@@ -245,6 +245,7 @@ namespace UnityEngine
         public Vector2 size;
     }
 
+    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }

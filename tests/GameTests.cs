@@ -245,15 +245,15 @@ public class GameTests
     }
 
     [Fact]
-    public void NextAfterLevelHundredWrapsToLevelOne()
+    public void NextAfterLevelHundredWrapsToLevelOneAndKeepsTheUnlock()
     {
-        GameManger gm = StartLevel(100);
+        GameManger gm = StartLevel(100, ("levelunlock", 100));
         gm.levelcomplete = true;
         Commands.Wait(1);
         Commands.Click("nextbtnclick");
         Assert.Equal("1", Shown("Level"));
-        Assert.Equal(1, PlayerPrefs.GetInt("levelunlock"));
-        Assert.Equal(1, PlayerPrefs.GetInt("unlockBtn"));
+        Assert.Equal(100, PlayerPrefs.GetInt("levelunlock"));
+        Assert.Equal(100, PlayerPrefs.GetInt("unlockBtn"));
     }
 
     [Theory]
