@@ -16,15 +16,15 @@ public class ClearablePiece : MonoBehaviour {
     };
 
     public FruitDestroyed[] fruitdestroyed;
-    private Dictionary<FruitPiece.FruitType, GameObject> fruitspritedict;
+    private Dictionary<FruitPiece.FruitType, GameObject> fruitprefabdict;
 
     public AnimationClip clearanimation;
 
-    bool isBeignCleared = false;
+    bool isBeingCleared = false;
 
     public bool IsBeingCleared
     {
-        get { return isBeignCleared; }
+        get { return isBeingCleared; }
     }
 
     public GamePiece piece;
@@ -34,14 +34,14 @@ public class ClearablePiece : MonoBehaviour {
 	void Awake () {
         piece = GetComponent<GamePiece>();
 
-        fruitspritedict = new Dictionary<FruitPiece.FruitType, GameObject>();
+        fruitprefabdict = new Dictionary<FruitPiece.FruitType, GameObject>();
         for (int i = 0; i < fruitdestroyed.Length; i++)
         {
             // Only the first entry for each fruit type is kept; later duplicates in the inspector
             // array are ignored.
-            if (!fruitspritedict.ContainsKey(fruitdestroyed[i].type))
+            if (!fruitprefabdict.ContainsKey(fruitdestroyed[i].type))
             {
-                fruitspritedict.Add(fruitdestroyed[i].type, fruitdestroyed[i].prefab);
+                fruitprefabdict.Add(fruitdestroyed[i].type, fruitdestroyed[i].prefab);
             }
         }
 	}
@@ -59,7 +59,7 @@ public class ClearablePiece : MonoBehaviour {
 
     public virtual void Clear()
     {
-        isBeignCleared = true;
+        isBeingCleared = true;
         StartCoroutine(ClearCoroutine());
     }
 
@@ -73,9 +73,9 @@ public class ClearablePiece : MonoBehaviour {
             piece.rewardcomponent.GiveReward();
         }
 
-        if (fruitspritedict.ContainsKey(piece.FruitComponent.fruit))
+        if (fruitprefabdict.ContainsKey(piece.FruitComponent.fruit))
         {
-           Instantiate(fruitspritedict[piece.FruitComponent.fruit], transform.position, Quaternion.identity);
+           Instantiate(fruitprefabdict[piece.FruitComponent.fruit], transform.position, Quaternion.identity);
         }
         gameObject.transform.FindChild("Score").gameObject.SetActive(true);
         Animator animator = GetComponent<Animator>();

@@ -16,14 +16,14 @@ public class InputHandler : MonoBehaviour {
     {
 
 
-        Ray rays = Camera.main.ScreenPointToRay(Input.mousePosition);
-        Debug.DrawRay(rays.origin, rays.direction * 100, Color.red);
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Debug.DrawRay(ray.origin, ray.direction * 100, Color.red);
 
         if (Input.GetMouseButtonDown(0))
         {
             // The press position is kept so the swipe can be measured against it on release.
             pos1 = Input.mousePosition;
-            RaycastHit2D hit = Physics2D.Raycast(rays.origin, rays.direction);
+            RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
 
             if (hit)
             {

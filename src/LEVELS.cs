@@ -93,10 +93,7 @@ public class LEVELS : MonoBehaviour
             }
         }
 
-        /// <summary>
-        /// Backed by totalpear.
-        /// </summary>
-        public int TOTALMANGO
+        public int TOTALPEAR
         {
             get
             {

@@ -107,14 +107,14 @@ public class MainMenu : MonoBehaviour
     /// <summary>
     /// When Use Click On BTN this Method Will Select Player Level That Player Want To Play
     /// </summary>
-    /// <param name="i"></param>
+    /// <param name="level"></param>
     /// 
 
-    public void Btn(int i)
+    public void Btn(int level)
     {
         
             // LEVELS.LevelSelected reads this key once and then deletes it.
-            PlayerPrefs.SetInt ("LevelBtn", i);
+            PlayerPrefs.SetInt ("LevelBtn", level);
             SceneManager.LoadScene (1);
 
     }

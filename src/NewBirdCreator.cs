@@ -9,7 +9,7 @@ public class NewBirdCreator : MonoBehaviour {
 	public static GameObject newbird;
 	public GameObject Bird_To_Create;
 	static NewBirdCreator instance;
-	static Vector3 tempt;
+	static Vector3 spawnposition;
 
 	// Use this for initialization
 	void Start () {
@@ -19,7 +19,7 @@ public class NewBirdCreator : MonoBehaviour {
 
 	public static void CreateBirds(int num , Transform t){
 		
-		tempt = t.position;
+		spawnposition = t.position;
 		instance.StartCoroutine (CreateNewBirds (num));
 	}
 
@@ -27,8 +27,8 @@ public class NewBirdCreator : MonoBehaviour {
 		float delay = 0f;
 		for (int i = 0; i < num; i++) {
             Debug.Log("I : " + i);
-			GameObject temp = Instantiate (newbird, tempt, Quaternion.identity)as GameObject;
-			temp.GetComponent<NewBirdController> ().starttime = delay;
+			GameObject bird = Instantiate (newbird, spawnposition, Quaternion.identity)as GameObject;
+			bird.GetComponent<NewBirdController> ().starttime = delay;
 			// Each bird waits 0.3 s longer than the last, so num 3 starts them at 0, 0.3 and 0.6
 			// s. All spawn in one frame.
 			delay += 0.3f;

@@ -288,11 +288,11 @@ public class UIscript : MonoBehaviour
 
     void Reward()
     {
-        int x=0;
+        int totalstars=0;
         // Adds up the saved stars of levels 1 to 100; a missing key counts as zero.
         for (int i = 1; i <= 100; i++)
         {
-          x+= PlayerPrefs.GetInt("Level" + i + "Star");
+          totalstars+= PlayerPrefs.GetInt("Level" + i + "Star");
         }
     }
 
