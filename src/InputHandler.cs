@@ -62,8 +62,7 @@ public class InputHandler : MonoBehaviour {
 
             // pos1 - pos2 points opposite the drag. A downward drag gives an angle near 0 and
             // sends 3, and an upward drag near 180 sends 4.
-            Vector2 temp = pos1 - pos2;
-            float angle = Vector2.Angle(temp, Vector2.up);
+            float angle = Vector2.Angle(pos1 - pos2, Vector2.up);
 
             if (angle <= 45)
             {

@@ -44,7 +44,7 @@ public class MoveablePiece : MonoBehaviour {
 
         Vector3 startpos = transform.position;
         Vector3 endpos = piece.GridRef.GetWorldPosition(newx, newy);
-        for (float t = 0; t <= 1 * time; t += Time.deltaTime)
+        for (float t = 0; t <= time; t += Time.deltaTime)
         {
             piece.transform.position = Vector3.Lerp(startpos, endpos, t / time);
             yield return 0;

@@ -27,7 +27,7 @@ public class NewBirdCreator : MonoBehaviour {
 		float delay = 0f;
 		for (int i = 0; i < num; i++) {
             Debug.Log("I : " + i);
-			GameObject bird = Instantiate (newbird, spawnposition, Quaternion.identity)as GameObject;
+			GameObject bird = Instantiate (newbird, spawnposition, Quaternion.identity);
 			bird.GetComponent<NewBirdController> ().starttime = delay;
 			// Each bird waits 0.3 s longer than the last, so num 3 starts them at 0, 0.3 and 0.6
 			// s. All spawn in one frame.

@@ -277,8 +277,7 @@ public class UIscript : MonoBehaviour
     public int ShowStars(int score)
     {
         CompletePanel.transform.GetChild(5).transform.gameObject.SetActive(true);
-        int x = 1;
-        return x;
+        return 1;
     }
 
     void OnApplicationQuit()
